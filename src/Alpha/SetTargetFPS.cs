@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Alpha {
+    public class SetTargetFPS : MonoBehaviour {
+        [SerializeField]
+        private int targetFrameRate;
+	
+	    // Use this for initialization
+	    protected void Awake ()
+        {
+            Application.targetFrameRate = targetFrameRate;
+	    }
+	
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class GameboardStatus : MonoBehaviour {
+	public static int currentGameboard = -1;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ObjectFinder : MonoBehaviour {
+
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

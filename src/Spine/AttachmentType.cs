@@ -1,0 +1,8 @@
+/*
+ * Kinds of attachment a skin slot can hold.
+ */
+namespace Spine {
+public enum AttachmentType {
+	region, boundingbox, mesh, weightedmesh
+}
+}

@@ -1,0 +1,8 @@
+/*
+ * Blend modes a slot can be drawn with.
+ */
+namespace Spine {
+public enum BlendMode {
+	normal, additive, multiply, screen
+}
+}

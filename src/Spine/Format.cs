@@ -1,0 +1,14 @@
+/*
+ * Pixel formats an atlas page can declare.
+ */
+namespace Spine {
+public enum Format {
+	Alpha,
+	Intensity,
+	LuminanceAlpha,
+	RGB565,
+	RGBA4444,
+	RGB888,
+	RGBA8888
+}
+}

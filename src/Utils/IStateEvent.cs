@@ -1,0 +1,6 @@
+namespace Utils
+{
+	public interface IStateEvent
+	{
+	}
+}

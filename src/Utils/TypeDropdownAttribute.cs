@@ -1,0 +1,20 @@
+/*
+ * Property attribute that records a base Type given at construction and reads it back through
+ * BaseType.
+ */
+namespace Utils
+{
+    using System;
+    using UnityEngine;
+    using UnityEditor;
+
+    public class TypeDropdownAttribute : PropertyAttribute
+    {
+        public TypeDropdownAttribute(Type baseType)
+        {
+            BaseType = baseType;
+        }
+
+        public Type BaseType { get; private set; }
+    }
+}
