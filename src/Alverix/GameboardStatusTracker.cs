@@ -28,6 +28,7 @@ namespace Alverix
         {
             statusManager = Dependencies.Get<GameboardStatusManager>();
             gameboardId = GetComponentInParent<Gameboard>().ID;
+            GameboardStatus.currentGameboard = gameboardId;
             // Boards 20 and 40 store 0 as lastBoard; every other board stores its own id.
             if (gameboardId == 20 || gameboardId == 40)
             {

@@ -13,7 +13,7 @@ using UnityEngine.Audio;
 
 namespace Alverix
 {
-    public class Play : MonoBehaviour
+    public class Play : MonoBehaviour, IInitializer
     {
         [SerializeField]
         private string path;
@@ -26,6 +26,11 @@ namespace Alverix
         private AdMobScript admobScript;
         [SerializeField]
         private AudioMixer audioMixer;
+
+        /// <summary>
+        /// The object switches itself off once the splash is over, also when it is skipped.
+        /// </summary>
+        public bool Done { get { return !gameObject.activeSelf; } }
 
         void Start()
         {

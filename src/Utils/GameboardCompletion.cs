@@ -85,6 +85,7 @@ namespace Utils
 				CheckInterstitial();
 
 				Dependencies.Get<Alverix.GameboardStatusManager>().SetCompleted(GameboardStatus.currentGameboard);
+				PlayerPrefs.SetInt("lvl" + GameboardStatus.currentGameboard, 1);
 				GameboardStatus.currentGameboard++;
 				eventDispatcher.Invoke(type, Activator.CreateInstance(type));
 			}
