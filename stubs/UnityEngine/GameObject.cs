@@ -36,6 +36,7 @@ namespace UnityEngine
 		{
 			var component = (Component)Activator.CreateInstance(type, true);
 			component.gameObject = this;
+			Cloner.InitializeFields(component);
 			components.Add(component);
 			return component;
 		}

@@ -59,7 +59,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
-			so.name = "";
+			Cloner.InitializeFields(so);
 			Engine.SendMessage(so, "Awake");
 			Engine.SendMessage(so, "OnEnable");
 			return so;
@@ -122,13 +122,32 @@ namespace UnityEngine
 			return go;
 		}
 
-		internal static void CopyFields(object from, object to, Dictionary<object, object> map)
+		/// <summary>As Unity's serializer does for a new component or asset: null serialized strings,
+		/// arrays, lists and serializable classes start empty.</summary>
+		internal static void InitializeFields(object target)
 		{
-			for (Type type = from.GetType(); type != null && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
-			{
+			for (Type type = target.GetType(); type != null && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
 				foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!IsSerialized(field)) continue;
+					if (!IsSerialized(field) || field.GetValue(target) != null) continue;
+					Type t = field.FieldType;
+					if (t == typeof(string)) field.SetValue(target, "");
+					else if (t.IsArray) field.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) field.SetValue(target, Activator.CreateInstance(t));
+					else if (!typeof(Object).IsAssignableFrom(t) && t.IsClass && t.IsDefined(typeof(SerializableAttribute)) && t.GetConstructor(Type.EmptyTypes) != null)
+						field.SetValue(target, Activator.CreateInstance(t));
+				}
+		}
+
+		/// <summary>Scripts' serialized fields; the whole state of the engine's own components.</summary>
+		internal static void CopyFields(object from, object to, Dictionary<object, object> map)
+		{
+			for (Type type = from.GetType(); type != typeof(Object) && type != typeof(Component) && type != typeof(Behaviour); type = type.BaseType)
+			{
+				bool builtIn = type.Assembly == typeof(Object).Assembly;
+				foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!builtIn && !IsSerialized(field)) continue;
 					field.SetValue(to, Remap(field.GetValue(from), map, 0));
 				}
 			}
