@@ -15,7 +15,16 @@ using Xunit;
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
+    /// <summary>The port the ads-configuration stand-in listens on in tests; the game's fixed ads
+    /// host is reached through it as through a proxy.</summary>
+    protected const int AdsServerPort = 18787;
+
     protected readonly List<string> logs = new List<string>();
+
+    static EngineTest()
+    {
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + AdsServerPort);
+    }
     protected readonly Camera camera;
 
     protected EngineTest()
