@@ -36,8 +36,8 @@ namespace Utils
             var currentHeight = logs.Count * currentRect.height;
             while (currentHeight > context.height)
             {
-                currentHeight = logs.Count * currentRect.height;
                 logs.RemoveAt(0);
+                currentHeight = logs.Count * currentRect.height;
             }
             
             for (var i = 0; i < logs.Count; i++)
