@@ -19,8 +19,6 @@ namespace UnityEngine
 		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
 		public bool useOcclusionCulling { get; set; } = true;
-		public Color backgroundColor { get; set; }
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -57,7 +55,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset { get; set; }
-		public bool isTrigger { get; set; }
 		public virtual Bounds bounds { get { return new Bounds(transform.TransformPoint(offset), Vector3.zero); } }
 		public bool OverlapPoint(Vector2 point) { return enabled && bounds.Contains(new Vector3(point.x, point.y, bounds.center.z)); }
 	}
@@ -76,27 +73,12 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class CircleCollider2D : Collider2D
-	{
-		public float radius { get; set; } = 0.5f;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				float d = radius * 2 * Math.Max(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
-				return new Bounds(transform.TransformPoint(offset), new Vector3(d, d, 0));
-			}
-		}
-	}
-
 	public class Renderer : Component
 	{
 		Material materialField;
 		public bool enabled { get; set; } = true;
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
-		public Material sharedMaterial { get { return materialField; } set { materialField = value; } }
 
 		/// <summary>Unity gives each renderer its own copy on first access.</summary>
 		public Material material
@@ -106,15 +88,12 @@ namespace UnityEngine
 		}
 
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 
 		public override Bounds bounds
 		{
@@ -130,11 +109,6 @@ namespace UnityEngine
 
 	public sealed class MeshRenderer : Renderer
 	{
-	}
-
-	public sealed class MeshFilter : Component
-	{
-		public Mesh mesh { get; set; }
 	}
 
 	public class Texture : Object
@@ -173,18 +147,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
-
 	public class Material : Object
 	{
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Material() { }
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { colors = new Dictionary<string, Color>(source.colors); shader = source.shader; }
-		public Shader shader { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public Color GetColor(string name) { return colors.TryGetValue(name, out var c) ? c : Color.white; }
@@ -195,8 +161,6 @@ namespace UnityEngine
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public int[] triangles { get; set; } = new int[0];
-		public Vector2[] uv { get; set; } = new Vector2[0];
-		public Color[] colors { get; set; } = new Color[0];
 	}
 
 	public static class Graphics
@@ -208,24 +172,19 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public bool isStopped { get { return !isPlaying; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { isPlaying = true; }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { isPlaying = false; }
-		public void Clear() { }
 	}
 
 	public sealed class AudioClip : Object
 	{
 		public float length { get; private set; }
-		public int samples { get; private set; }
-		public int channels { get; private set; }
-		public int frequency { get; private set; }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
 		}
 	}
 
@@ -242,8 +201,6 @@ namespace UnityEngine
 		public float spatialBlend { get; set; }
 		public float reverbZoneMix { get; set; } = 1;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public float time { get { return startedAt < 0 ? 0 : Time.time - startedAt; } set { startedAt = Time.time - value; } }
 
 		public bool isPlaying
@@ -254,8 +211,6 @@ namespace UnityEngine
 		public void Play() { startedAt = Time.time; }
 		public void Stop() { startedAt = -1; }
 		public void Pause() { startedAt = -1; }
-		public void PlayOneShot(AudioClip oneShot) { }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
 	}
 
 	public class TextAsset : Object
@@ -279,7 +234,6 @@ namespace UnityEngine.Audio
 		}
 
 		public bool GetFloat(string name, out float value) { return parameters.TryGetValue(name, out value); }
-		public bool ClearFloat(string name) { return parameters.Remove(name); }
 	}
 
 	public class AudioMixerGroup : Object
@@ -298,12 +252,10 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : Graphic
 	{
 		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1;
 	}
 }

@@ -99,12 +99,9 @@ namespace UnityEngine
 
 		public bool CompareTag(string value) { return tag == value; }
 
-		public void SendMessage(string methodName) { foreach (var c in components.ToArray()) Engine.SendMessage(c, methodName); }
 
 		public static GameObject Find(string name) { return Engine.SceneObjects<GameObject>().FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.SceneObjects<GameObject>().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.SceneObjects<GameObject>().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
 	public class Component : Object
@@ -125,7 +122,6 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 		public bool CompareTag(string value) { return owner.CompareTag(value); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 	}
 
 	public class Behaviour : Component
@@ -179,8 +175,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static float timeScale { get; set; } = 1;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
@@ -78,7 +76,6 @@ namespace UnityEngine
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int index) { return current[index]; }
 		public static Vector3 mousePosition { get; private set; }
-		public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
@@ -141,7 +138,6 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 1024;
 		public static int height { get; internal set; } = 768;
-		public static float dpi { get { return 96; } }
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -161,7 +157,6 @@ namespace UnityEngine
 			Application.Raise(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
 		}
 
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
 		static void Write(LogType type, object message, Object context)
 		{
@@ -178,7 +173,6 @@ namespace UnityEngine
 		Hungarian = Hugarian
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
 
 	public static class Application
 	{
@@ -189,11 +183,6 @@ namespace UnityEngine
 
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string version { get { return "1.0"; } }
 
 		/// <summary>Set once OnApplicationQuit has been sent.</summary>
 		public static bool HasQuit { get; internal set; }
@@ -238,9 +227,6 @@ namespace UnityEngine
 	{
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 		public static string deviceModel { get { return Environment.MachineName; } }
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
-		public static int processorCount { get { return Environment.ProcessorCount; } }
 	}
 
 	/// <summary>Kept in a JSON file: the PLAYERPREFS_FILE variable names it, else PlayerPrefs.json in
@@ -331,13 +317,11 @@ namespace UnityEngine
 	{
 		public static Color color { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
-		public static GUISkin skin { get; } = new GUISkin();
 
 		internal static void BeginFrame() { Host.Gui.Clear(); }
 
 		public static void Box(Rect position, string text) { Host.Gui.Add("Box " + text); }
 		public static void Label(Rect position, string text) { Host.Gui.Add("Label " + text); }
-		public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
 
 		public static bool Button(Rect position, string text)
 		{
@@ -350,26 +334,7 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
 	}
-
-	public class GUIStyle
-	{
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { fontSize = other.fontSize; wordWrap = other.wordWrap; }
-		public int fontSize { get; set; }
-		public bool wordWrap { get; set; }
-		public TextAnchor alignment { get; set; }
-	}
-
-	public class GUISkin
-	{
-		public GUIStyle label { get; } = new GUIStyle();
-		public GUIStyle button { get; } = new GUIStyle();
-		public GUIStyle box { get; } = new GUIStyle();
-	}
-
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
@@ -392,22 +357,6 @@ namespace UnityEngine
 		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
 	}
 
-	public sealed class HeaderAttribute : PropertyAttribute
-	{
-		public readonly string header;
-		public HeaderAttribute(string header) { this.header = header; }
-	}
-
-	public sealed class SpaceAttribute : PropertyAttribute
-	{
-		public SpaceAttribute() { }
-		public SpaceAttribute(float height) { }
-	}
-
-	public sealed class TextAreaAttribute : PropertyAttribute { }
-
-	public sealed class MultilineAttribute : PropertyAttribute { }
-
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
@@ -421,12 +370,6 @@ namespace UnityEngine
 	{
 		public ContextMenu(string itemName) { }
 	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class DisallowMultipleComponent : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ExecuteInEditMode : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class CreateAssetMenuAttribute : Attribute

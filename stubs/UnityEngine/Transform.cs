@@ -20,25 +20,11 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
-
-		public void SetAsLastSibling()
-		{
-			if (parentField == null) return;
-			parentField.children.Remove(this);
-			parentField.children.Add(this);
-		}
 
 		public Transform Find(string name)
 		{
 			foreach (var child in children) if (child.name == name) return child;
 			return null;
-		}
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentField) if (t == other) return true;
-			return false;
 		}
 
 		public void SetParent(Transform newParent) { SetParent(newParent, true); }
@@ -69,7 +55,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPositionField; } set { localPositionField = value; } }
 		public Quaternion localRotation { get { return localRotationField; } set { localRotationField = value; } }
 		public Vector3 localScale { get { return localScaleField; } set { localScaleField = value; } }
-		public Vector3 localEulerAngles { get { return localRotationField.eulerAngles; } set { localRotationField = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale
 		{
