@@ -11,6 +11,10 @@ public class DragTests : EngineTest
         var draggable = Add<Draggable>(piece, ("tapArea", piece.GetComponent<BoxCollider2D>()), ("convertToWorldPoint", true), ("returnToStart", true), ("hopHeight", 1f));
         Host.Frame();
 
+        Host.Tap(ScreenAt(0, 0));
+        Host.Frame();
+        Assert.False(draggable.IsLocked);
+
         Host.Touch(ScreenAt(0, 0), TouchPhase.Began);
         Host.Frame();
         Assert.True(draggable.IsDragging);

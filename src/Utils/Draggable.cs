@@ -3,7 +3,7 @@
  * and optionally clamping to a box. A static counter shared by all Draggables blocks a new drag
  * while another is held, unless CanDragMultiple is set. With returnToStart, release locks the
  * item, and Update starts a roughly one-second hop back to its start with one spin, which unlocks
- * it at the end.
+ * it at the end; an item released at its start is unlocked at once.
  */
 using System.Collections;
 using UnityEngine;
@@ -137,6 +137,8 @@ namespace Utils {
 		protected virtual void ResetBehaviour() {
 			if(DistanceUtils.GetDistance2(transform.position, startPosition) >= 0.010000001f && !hopping) {
 				StartCoroutine(Hop(startPosition));
+			} else if(!hopping) {
+				isLocked = false;
 			}
 		}
 

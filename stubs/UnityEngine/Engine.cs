@@ -278,6 +278,7 @@ namespace UnityEngine
 			inEndOfFrame = false;
 			GUI.BeginFrame();
 			Each("OnGUI");
+			Host.click = null;
 			while (pendingDestroys.Count > 0)
 			{
 				var obj = pendingDestroys[0];
