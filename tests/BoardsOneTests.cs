@@ -334,7 +334,7 @@ public class BoardsOneTests : EngineTest
     {
         var character = Character(null, "eat 0", "eat 1", "done", "lick", "melted");
         var manager = Tappable<GameboardManager>(-3, ("tapsRequired", 2), ("roundsRequired", 2), ("actionAnimations", new[] { "eat 0", "eat 1" }),
-            ("controller", character), ("completeAnimation", "done"));
+            ("controller", character), ("completeAnimation", "done"), ("playCompleteAnimation", true));
         for (int i = 0; i < 4; i++) Tap(manager);
         Assert.Equal(new[] { "eat 0", "eat 1" }, played);
         Tap(manager);

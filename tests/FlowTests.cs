@@ -197,6 +197,7 @@ public class FlowTests : EngineTest
         On(menu, board, "Examples.ExampleStateEvent");
         On(board, menu, "Alverix.GoToMainMenuEvent");
         On(menu, island, "Alverix.GoToSettingsMenuEvent");
+        On(island, menu, "Alverix.GoToMainMenuEvent");
         Machine(menu, board, island);
         var status = Dependencies.Get<GameboardStatusManager>();
 
@@ -228,6 +229,22 @@ public class FlowTests : EngineTest
         Assert.Equal(1, PlayerPrefs.GetInt("num_times_stopped_5"));
         Assert.Equal(1, PlayerPrefs.GetInt("num_times_finished_5"));
         Assert.Equal(3, new GameboardTrackingData(5).NumTimesStarted);
+
+        // Play after the reset adds to the saved counts; a board enabled again after a finish stops unfinished.
+        GlobalEvents.Invoke(new GoToMainMenuEvent());
+        Step();
+        GlobalEvents.Invoke(new Examples.ExampleStateEvent());
+        Step();
+        var tracker = Object.FindObjectOfType<GameboardStatusTracker>().gameObject;
+        GlobalEvents.Invoke(new GameboardCompletionEvent());
+        tracker.SetActive(false);
+        tracker.SetActive(true);
+        tracker.SetActive(false);
+        status.Dispose();
+        Assert.Equal(4, PlayerPrefs.GetInt("num_times_started_5"));
+        Assert.Equal(2, PlayerPrefs.GetInt("num_times_started_after_finish_5"));
+        Assert.Equal(2, PlayerPrefs.GetInt("num_times_stopped_5"));
+        Assert.Equal(2, PlayerPrefs.GetInt("num_times_finished_5"));
     }
 
     [Fact]

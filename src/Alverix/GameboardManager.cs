@@ -44,7 +44,7 @@ namespace Alverix {
 
                     rounds++;
                 }
-            } else {
+            } else if (playCompleteAnimation) {
                 if (completeController == null) {
                     controller.Play(completeAnimation);
                 } else {

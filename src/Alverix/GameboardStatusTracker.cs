@@ -43,6 +43,7 @@ namespace Alverix
         protected void OnEnable()
         {
             GlobalEvents.AddListener<GameboardCompletionEvent>(OnGameboardCompletedEvent);
+            finished = false;
 
             statusManager.StartGameboard(gameboardId);
         }

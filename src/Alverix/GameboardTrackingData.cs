@@ -1,8 +1,9 @@
 /*
  * Holds one gameboard's play counts: four totals loaded from PlayerPrefs at construction, and four
- * session counts raised by Start, Stop and SetCompleted. The stored totals are readonly, and
- * Dispose writes each total plus its session count back under the same id-suffixed keys. Start and
- * Stop alternate through the Active flag, so repeated calls while in the same state are ignored.
+ * session counts raised by Start, Stop and SetCompleted. Dispose writes each total plus its
+ * session count back under the same id-suffixed keys, and Reset adds the session counts to the
+ * totals. Start and Stop alternate through the Active flag, so repeated calls while in the same
+ * state are ignored.
  */
 using System;
 using UnityEngine;
@@ -12,10 +13,10 @@ namespace Alverix
     public class GameboardTrackingData : IDisposable
     {
         public readonly int ID;
-        public readonly int NumTimesStarted;
-        public readonly int NumTimesStartedAfterFinish;
-        public readonly int NumTimesStopped;
-        public readonly int NnumTimesFinished;
+        public int NumTimesStarted;
+        public int NumTimesStartedAfterFinish;
+        public int NumTimesStopped;
+        public int NnumTimesFinished;
 
         public GameboardTrackingData(int id)
         {
@@ -82,8 +83,8 @@ namespace Alverix
 
         public void Dispose()
         {
-            // Worked example: a stored total of 5 plus 2 session starts writes 7. The readonly
-            // stored fields themselves do not change here.
+            // Worked example: a stored total of 5 plus 2 session starts writes 7. The stored
+            // fields themselves do not change here.
             PlayerPrefs.SetInt("num_times_started_" + ID, NumTimesStarted + NumTimesStartedSession);
             PlayerPrefs.SetInt("num_times_started_after_finish_" + ID, NumTimesStartedAfterFinish + NumTimesStartedAfterFinishSession);
             PlayerPrefs.SetInt("num_times_stopped_" + ID, NumTimesStopped + NumTimesStoppedSession);
@@ -92,8 +93,13 @@ namespace Alverix
 
         public void Reset()
         {
-            // Saving first keeps the session counts in PlayerPrefs before they are zeroed below.
+            // Saving first keeps the session counts in PlayerPrefs before they are zeroed below,
+            // and the totals take them in so that a later Dispose does not write them over.
             Dispose();
+            NumTimesStarted += NumTimesStartedSession;
+            NumTimesStartedAfterFinish += NumTimesStartedAfterFinishSession;
+            NumTimesStopped += NumTimesStoppedSession;
+            NnumTimesFinished += NumTimesFinishedSession;
 
             NumTimesStartedSession = 0;
             NumTimesStartedAfterFinishSession = 0;
