@@ -110,6 +110,11 @@ public class AudioAnimationTests : EngineTest
         Assert.Empty(Object.FindObjectsOfType<AudioSource>());
         button.PlaySound();
         Assert.Equal(new[] { "pop" }, Playing());
+        disposer.gameObject.SetActive(false);
+        disposer.gameObject.SetActive(true);
+        dispatcher.Invoke(new GoToGamesOneEvent());
+        Host.Frame();
+        Assert.Empty(Object.FindObjectsOfType<AudioSource>());
 
         var source = new GameObject("Music").AddComponent<AudioSource>();
         source.clip = tune.AudioClip;
@@ -191,6 +196,11 @@ public class AudioAnimationTests : EngineTest
         var controller = Controller(Clips("A", "B"), Entry("A", go => Add<SendEventOnStop>(go, ("event", "A"))), Entry("B", go => Add<SendEventOnStop>(go, ("event", "B"))));
         var stops = new List<string>();
         controller.EventDispatcher.AddListener<AnimationStopEvent>(e => stops.Add(e.Key));
+        // A clip the skeleton plays before the controller listens completes and is replaced with no entry of its own.
+        controller.enabled = false;
+        controller.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "B", true);
+        controller.enabled = true;
+        Host.Run(0.6f);
 
         controller.Play("A");
         controller.Play("Nope");
@@ -205,6 +215,7 @@ public class AudioAnimationTests : EngineTest
         controller.Play("A");
         Host.Frame();
         Assert.Equal(new[] { "B" }, stops);
+        Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
     }
 
     [Fact]
@@ -212,8 +223,8 @@ public class AudioAnimationTests : EngineTest
     {
         var data = Clips("Go", "Jump", "Land", "Done");
         var other = Controller(data, Entry("Jump"), Entry("Land"));
-        GameObject steps = Off("Steps"), shown = Off("Shown");
-        var after = Add<EnableAfterCall>(steps, ("objectToActivate", new List<GameObject> { shown, new GameObject("Last") }),
+        GameObject steps = Off("Steps"), shown = Off("Shown"), last = Off("Last");
+        var after = Add<EnableAfterCall>(steps, ("objectToActivate", new List<GameObject> { shown, last }),
             ("enabledBool", new List<bool> { true, true }), ("delay", 0.1f), ("key", "Done"));
         var main = Controller(data, Entry("Go", go =>
         {
@@ -229,6 +240,7 @@ public class AudioAnimationTests : EngineTest
         Assert.Equal((true, "Jump", "Go"), (shown.activeSelf, Current(other), Current(main)));
         Host.Run(0.4f);
         Assert.Equal(("Land", "Done"), (Current(other), Current(main)));
+        Assert.True(last.activeSelf);
     }
 
     [Fact]
@@ -350,5 +362,7 @@ public class AudioAnimationTests : EngineTest
         Assert.Contains(logs, l => l.StartsWith("Error: [Female Seahorse] No slotkeys"));
         changer.ActivateSlot("tail", "fin", changer);
         Assert.Contains(logs, l => l.StartsWith("Exception: ArgumentException: [SlotChanger] Invalid Slot or Attachment"));
+        changer.ActivateSlot("hand", "flowr", changer);
+        Assert.Equal(2, logs.Count(l => l.StartsWith("Exception: ArgumentException: [SlotChanger] Invalid Slot or Attachment")));
     }
 }

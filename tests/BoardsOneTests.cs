@@ -147,6 +147,13 @@ public class BoardsOneTests : EngineTest
         Assert.False(done.activeSelf);
         Host.Run(1.1f);
         Assert.True(done.activeSelf);
+
+        // A piece within reach of two targets takes only the first.
+        var twin = Piece<JigsawElement>(0, -3, 0, 3);
+        var spare = Spot("Spare", 0, 3, true);
+        Host.Set(twin, "target", new[] { Host.Get<Transform[]>(twin, "target")[0], spare.transform });
+        Place(twin);
+        Assert.True(twin.Locked && spare.activeSelf);
     }
 
     [Fact]

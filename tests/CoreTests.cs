@@ -209,6 +209,12 @@ public class CoreTests : EngineTest
         random.Reset();
         Assert.Equal(4, Enumerable.Range(0, 4).Select(i => random.GetNext()).Distinct().Count());
 
+        // An element listed twice is still used once a round.
+        var twice = new SequentialRandom<GameObject>(new[] { elements[0], elements[0], elements[1] });
+        var draws = System.Threading.Tasks.Task.Run(() => Enumerable.Range(0, 4).Select(i => twice.GetNext()).ToList());
+        Assert.True(draws.Wait(5000));
+        Assert.Equal(2, draws.Result.Take(2).Distinct().Count());
+
         var single = new SequentialRandom<GameObject>(elements.Take(1));
         Assert.Same(elements[0], single.GetNext());
         Assert.Same(elements[0], single.GetNext());
@@ -229,6 +235,8 @@ public class CoreTests : EngineTest
 
         long big = RandomUtils.RandomLong(10000000000L, 10000000100L);
         Assert.InRange(big, 10000000000L, 10000000099L);
+        // Without a generator, calls in the same frame still differ.
+        Assert.True(Enumerable.Range(0, 5).Select(i => RandomUtils.RandomLong(0, 1000000000L)).Distinct().Count() > 1);
     }
 
     [Fact]

@@ -8,6 +8,9 @@ public class DragTests : EngineTest
     public void DraggableFollowsTheFingerAndHopsBackToItsStart()
     {
         var piece = Box("Piece", 0, 0);
+        var shelf = new GameObject("Shelf");
+        shelf.transform.position = new Vector3(1, 1, 0);
+        piece.transform.SetParent(shelf.transform);
         var draggable = Add<Draggable>(piece, ("tapArea", piece.GetComponent<BoxCollider2D>()), ("convertToWorldPoint", true), ("returnToStart", true), ("hopHeight", 1f));
         Host.Frame();
 

@@ -188,6 +188,22 @@ public class FlowTests : EngineTest
     }
 
     [Fact]
+    public void CompletingABoardOfTheSecondGameShowsTheInterstitialMadeForIt()
+    {
+        PlayerPrefs.SetString("AdvertisementInformation", "[{\"trail_marker\":\"AD25B\",\"adv_type\":\"interstitial\",\"api_key\":\"board-key\",\"show_in_first_time\":\"1\",\"show_in_second_time\":\"1\"}]");
+        var ads = Dependencies.Get<GetAdsData>();
+        Dependencies.Get<CoroutineRunner>().StartCoroutine(ads.InitializeAds());
+        Assert.True(Host.RunUntil(() => ads.HasAdsData));
+        int shown = 0;
+        Dependencies.Get<AdMobScript>().onInterstitialClosed += () => shown++;
+        SetStatic(typeof(GameboardStatus), "currentGameboard", 25);
+        Add<GameboardCompletion>(new GameObject("Completion"), ("eventOnCompletion", "Alverix.GoToMainMenuEvent")).RegisterEventDispatcher(new EventDispatcher());
+        Host.Frame();
+        GlobalEvents.Invoke(new GameboardCompletionEvent());
+        Assert.Equal(1, shown);
+    }
+
+    [Fact]
     public void BoardProgressIsTrackedPerSessionSavedOnResetAndReadBack()
     {
         PlayerPrefs.SetInt("num_times_started_5", 2);

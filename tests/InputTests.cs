@@ -265,7 +265,8 @@ public class SwipeTests : InputTest
     {
         var swish = Sound("swish");
         var north = Add<DirectionalSwipe>(new GameObject("North"), ("epsilon", 0.1f));
-        var distance = Add<DistanceSwipe>(new GameObject("Distance"), ("distance", 10f), ("audioAsset", swish));
+        var northEast = Add<DirectionalSwipe>(new GameObject("North East"), ("epsilon", 0.1f), ("direction", 1));
+        var distance = Add<DistanceSwipe>(new GameObject("Distance"), ("distance", 50f), ("audioAsset", swish));
         Host.Frame();
 
         Move(Vector2.zero, TouchPhase.Began);
@@ -282,10 +283,21 @@ public class SwipeTests : InputTest
         Move(new Vector2(60, 120));
         Assert.False(north.SwipeValid);
         Assert.True(distance.SwipeValid);
+        Move(new Vector2(100, 160));
+        Assert.True(northEast.SwipeValid);
 
-        Move(new Vector2(60, 120), TouchPhase.Ended);
+        Move(new Vector2(100, 160), TouchPhase.Ended);
         Assert.False(north.SwipeValid);
         Assert.False(distance.SwipeValid);
+
+        // A touch the system cancels ends the swipe as lifting the finger does.
+        Move(Vector2.zero, TouchPhase.Began);
+        Move(new Vector2(0, 40));
+        Assert.True(north.SwipeValid);
+        Move(new Vector2(0, 40), TouchPhase.Canceled);
+        Host.Frame();
+        Assert.False(north.SwipeValid);
+        Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
     }
 
     [Fact]

@@ -173,11 +173,12 @@ namespace Utils
 
         /// <summary>
         /// Without the interrupted flag, the current entry's OnEnd runs and current is cleared; the
-        /// flag is reset either way, so one PlayImmediate skips one End.
+        /// flag is reset either way, so one PlayImmediate skips one End. A clip the skeleton played
+        /// before any Play has no current entry to end.
         /// </summary>
         private void OnSpineStateEndEvent (Spine.AnimationState state, int trackIndex)
         {
-            if (!interrupted) {
+            if (!interrupted && current != null) {
                 current.OnEnd (this, EventDispatcher);
                 current = null;
             }
@@ -186,11 +187,12 @@ namespace Utils
 
         /// <summary>
         /// Spine raises Complete every time a clip reaches its end, including each loop of a
-        /// looping clip.
+        /// looping clip, also one the skeleton played before any Play, which has no current entry.
         /// </summary>
         private void OnSpineStateCompleteEvent (Spine.AnimationState state, int trackIndex, int loopCount)
         {
-            current.OnComplete (this, EventDispatcher);
+            if (current != null)
+                current.OnComplete (this, EventDispatcher);
         }
 
         /// <summary>

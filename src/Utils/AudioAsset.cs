@@ -18,13 +18,13 @@ namespace Utils
         private AudioAssetType type;
         /// <summary>
         /// Range attributes limit the inspector sliders: volume 0 to 1, pitch -3 to 3, stereo pan
-        /// and spatial blend 0 to 1, reverb zone mix 0 to 1.1.
+        /// -1 to 1, spatial blend 0 to 1, reverb zone mix 0 to 1.1.
         /// </summary>
         [SerializeField, Range(0, 1)]
         private float volume = 1;
         [SerializeField, Range(-3, 3)]
         private float pitch = 1;
-        [SerializeField, Range(0, 1)]
+        [SerializeField, Range(-1, 1)]
         private float stereoPan;
         [SerializeField, Range(0, 1)]
         private float spatialBlend;

@@ -18,6 +18,11 @@ namespace Utils
             Application.logMessageReceived += Application_logMessageReceived;
         }
 
+        void OnDestroy()
+        {
+            Application.logMessageReceived -= Application_logMessageReceived;
+        }
+
         void Application_logMessageReceived(string condition, string stackTrace, LogType type)
         {
             var log = "["+type+"] ";

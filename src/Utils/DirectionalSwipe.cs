@@ -66,8 +66,8 @@ namespace Utils
 		private bool Validate(Vector2 delta, Vector2 direction)
 		{
 			// Only the direction of delta matters after normalizing, not its length, so a slow and
-			// a fast upward move both match NORTH.
-			if (delta.normalized.AlmostEquals(direction, epsilon))
+			// a fast upward move both match NORTH; the diagonal targets are normalized the same way.
+			if (delta.normalized.AlmostEquals(direction.normalized, epsilon))
 			{
 				OnDirectionalSwipe(delta);
 				return true;

@@ -1,8 +1,8 @@
 /*
  * Stops or disposes the AudioManager's channels whenever one of six screen-change events arrives.
  * The dispatcher comes in through RegisterEventDispatcher, and the AudioManager is fetched from
- * Dependencies in Awake. Start subscribes StartDisposer to every event, and OnDisable unsubscribes
- * it. The stopInsteadOfDispose flag picks StopAll(true) over Dispose.
+ * Dependencies in Awake. Start subscribes StartDisposer to every event, OnDisable unsubscribes
+ * it, and OnEnable subscribes it again once Start has run. The stopInsteadOfDispose flag picks StopAll(true) over Dispose.
  */
 namespace Utils
 {
@@ -17,6 +17,7 @@ namespace Utils
         /// False by default, so screen changes dispose the channels instead of only stopping them.
         /// </summary>
         [SerializeField] private bool stopInsteadOfDispose = false;
+        private bool started;
 
         public void RegisterEventDispatcher(IEventDispatcher eventDispatcher)
         {
@@ -28,11 +29,20 @@ namespace Utils
             audioManager = Dependencies.Get<AudioManager>();
         }
 
+        private void OnEnable()
+        {
+            if (started)
+            {
+                Start();
+            }
+        }
+
         /// <summary>
-        /// Subscribing happens only here, so RegisterEventDispatcher must run before this Start;
-        /// with no dispatcher given, no listener is ever added.
+        /// The first subscribing happens here, so RegisterEventDispatcher must run before this
+        /// Start; with no dispatcher given, no listener is ever added.
         /// </summary>
         void Start() {
+            started = true;
             if (eventDispatcher != null)
             {
                 Debug.Log("adding eventlisteners");

@@ -72,9 +72,9 @@ namespace Utils
             position += new Vector2(Mathf.Abs(delta.x), Mathf.Abs(delta.y));
 
             float dist = (position - startPosition.Value).magnitude;
-            // The length is compared to distance squared. With distance 3 the threshold is 9, so
-            // the example above, with a length of about 10.3, completes.
-            if (dist >= distance * distance)
+            // The length is compared to distance. With distance 3, the example above, with a
+            // length of about 10.3, completes.
+            if (dist >= distance)
             {
                 OnSwipeComplete();
 

@@ -74,7 +74,7 @@ namespace Utils {
 
 		private void Start() {
 			startRotation = transform.rotation.eulerAngles;
-			startPosition = transform.localPosition;
+			startPosition = transform.position;
 			Debug.Log(startPosition + ":" + gameObject.name);
 		}
 
@@ -91,7 +91,7 @@ namespace Utils {
 
 					transform.position = position;
 				} else {
-					transform.localPosition = Vector3.Lerp(transform.position, convertToWorldPoint ? TapUtils.GetWorldTapPosition() : TapUtils.GetUITapPosition(), speed);
+					transform.position = Vector3.Lerp(transform.position, convertToWorldPoint ? TapUtils.GetWorldTapPosition() : TapUtils.GetUITapPosition(), speed);
 				}
 			}
 			if(returnToStart && !IsDragging && isLocked) {
@@ -109,10 +109,10 @@ namespace Utils {
 				base.OnTap();
 				IsDragging = true;
 				numDragging++;
-			}
 
-			if(spriteRendererOrderChange != null) {
-				spriteRendererOrderChange.sortingOrder = spriteRendererOrderChange.sortingOrder + 1;
+				if(spriteRendererOrderChange != null) {
+					spriteRendererOrderChange.sortingOrder = spriteRendererOrderChange.sortingOrder + 1;
+				}
 			}
 		}
 

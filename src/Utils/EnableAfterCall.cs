@@ -24,13 +24,13 @@ namespace Utils {
 
         public void Next () {
             Debug.Log(objectToActivate[counter] + " " + enabledBool[counter]);
+            if (objectToActivate[counter] != null) {
+                objectToActivate[counter].SetActive(enabledBool[counter]);
+            }
             if (counter >= objectToActivate.Count - 1) {
                 controller.Play(key);
             } else {
-                if (objectToActivate[counter] != null) {
-                    objectToActivate[counter].SetActive(enabledBool[counter]);
-                    counter++;
-                }
+                counter++;
             }
         }
 	}

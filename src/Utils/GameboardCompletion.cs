@@ -46,7 +46,7 @@ namespace Utils
 
 			if (adsData.CheckIfAdExistByString(interstitialName))
 			{
-				admobScript.InterstitialCreator(gbNumber + 16, adsData.GetAdCodeByString(interstitialName));
+				admobScript.InterstitialCreator((gbNumber > 20 ? gbNumber - 20 : gbNumber) + 16, adsData.GetAdCodeByString(interstitialName));
 			}
 		}
 

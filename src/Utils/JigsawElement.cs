@@ -140,7 +140,7 @@ namespace Utils
             for (int i = 0; i < target.Length; i++)
             {
                 // Only active targets count, and deactivating the matched target below keeps
-                // another piece from locking onto it.
+                // another piece from locking onto it; the piece locks onto the first one only.
                 if (target[i].gameObject.activeInHierarchy &&
                     DistanceUtils.GetDistance2(transform.position, target[i].position) <
                     maxDistanceFromTarget * maxDistanceFromTarget)
@@ -162,6 +162,7 @@ namespace Utils
                     if (increaseSizeTowardsTarget)
                         transform.localScale = new Vector3(sizes.x + desiredSize, sizes.y + desiredSize, 1);
                     lockedPos = target[i];
+                    break;
                 }
             }
         }

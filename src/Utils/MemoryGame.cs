@@ -121,6 +121,7 @@ namespace Utils
                     }
                     else if (item.IsClicked && !item.IsClosing && !completedElements.Contains(item) && openElements.Count == 2)
                     {
+                        CancelInvoke("CloseOpenCards");
                         CloseOpenCards();
                         item.Open();
                         selectedElements.Add(item);

@@ -5,11 +5,13 @@ namespace Utils
 {
     public static class RandomUtils
     {
+        private static readonly System.Random shared = new System.Random();
+
         public static long RandomLong(long min, long max, System.Random random = null)
         {
             if (random == null)
             {
-                random = new System.Random(Time.renderedFrameCount);
+                random = shared;
             }
 
             var buf = new byte[8];

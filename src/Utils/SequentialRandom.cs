@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Utils
@@ -15,7 +16,7 @@ namespace Utils
         private List<T> currentOrder;
 
         /// <summary>
-        /// Full list of elements to pick from.
+        /// Full list of elements to pick from, each one once.
         /// </summary>
         private List<T> elements;
 
@@ -26,7 +27,7 @@ namespace Utils
         public SequentialRandom(IEnumerable<T> elements)
         {
             currentOrder = new List<T>();
-            this.elements = new List<T>(elements);
+            this.elements = new List<T>(elements.Distinct());
 
             if (this.elements.Count <= 0)
             {

@@ -28,6 +28,10 @@ namespace Utils {
             myAnimController.OnAnimationBegin += ReSetAttachments;
         }
 
+        private void OnDestroy() {
+            myAnimController.OnAnimationBegin -= ReSetAttachments;
+        }
+
         public void ActivateSlot(string chosenSlot, string chosenAttachment, MonoBehaviour element) {
             Debug.Log("[SlotChanger] Activating Attachment on: " + gameObject.name + " Fired from: " + element);
 
@@ -35,7 +39,7 @@ namespace Utils {
                 chosenAttachment = null;
             }
 
-            if (mySkeleton.FindSlot(chosenSlot) != null || mySkeleton.GetAttachment(chosenSlot, chosenAttachment) != null) {
+            if (mySkeleton.FindSlot(chosenSlot) != null && (chosenAttachment == null || mySkeleton.GetAttachment(chosenSlot, chosenAttachment) != null)) {
                 allSlots.Add(chosenSlot);
                 allAttachments.Add(chosenAttachment);
                 ReSetAttachments();

@@ -1,7 +1,8 @@
 /*
  * Base for touch swipes; Update follows the first touch each frame. A touch starts a swipe when
  * CanSwipe agrees. Each frame in which the touch moves passes the change in position to OnSwipe
- * and stores the answer in SwipeValid. Lifting the finger clears the state and calls OnSwipeEnded.
+ * and stores the answer in SwipeValid. Lifting the finger, or the system cancelling the touch,
+ * clears the state and calls OnSwipeEnded.
  * Subclasses override these hooks.
  */
 using UnityEngine;
@@ -61,7 +62,7 @@ namespace Utils
 
 			if (canSwipe)
 			{
-				if (Input.GetTouch(0).phase == TouchPhase.Ended)
+				if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
 				{
 					canSwipe = false;
 					SwipeValid = false;

@@ -6,7 +6,9 @@ namespace Utils
 {
     using System;
     using UnityEngine;
+#if UNITY_EDITOR
     using UnityEditor;
+#endif
 
     public class TypeDropdownAttribute : PropertyAttribute
     {

@@ -403,12 +403,3 @@ namespace UnityEngine.Serialization
 		public FormerlySerializedAsAttribute(string oldName) { }
 	}
 }
-
-namespace UnityEditor
-{
-	/// <summary>The editor is not here; scripts only import its namespace.</summary>
-	public static class EditorApplication
-	{
-		public static bool isPlaying { get { return true; } }
-	}
-}
