@@ -79,7 +79,9 @@ public class CheckForObjectsActivated : MonoBehaviour {
 
     bool done;
     IEnumerator Complete () {
-        gameObject.SetActive(true);
+        if (enableOnComplete != null) {
+            enableOnComplete.SetActive(true);
+        }
         yield return new WaitForSeconds(completionDelay);
 
         if (animationController != null) {

@@ -374,8 +374,9 @@ public class BoardsTwoTests : EngineTest
             var girl = Character(Done);
             var stars = Enumerable.Range(0, 3).Select(i => new GameObject("Star")).ToList();
             stars.ForEach(star => star.SetActive(disabledInstead));
+            var prize = Hidden("Prize");
             Board<CheckForObjectsActivated>(("objects", stars.ToList()), ("animationController", girl), ("completeAnimation", Done),
-                ("completionDelay", 1), ("soundOnComplete", Sound()), ("checkDisabledInstead", disabledInstead));
+                ("completionDelay", 1), ("soundOnComplete", Sound()), ("checkDisabledInstead", disabledInstead), ("enableOnComplete", prize));
             stars[0].SetActive(!disabledInstead);
             stars[2].SetActive(!disabledInstead);
             Host.Run(2f);
@@ -384,6 +385,7 @@ public class BoardsTwoTests : EngineTest
             stars[1].SetActive(!disabledInstead);
             Host.Run(0.5f);
             Assert.Empty(played);
+            Assert.True(prize.activeSelf);
             Host.Run(1f);
             Assert.Equal(new[] { Done }, played);
         }
