@@ -13,8 +13,11 @@ public class PlayAnimationOnMultiConditionalSwipe : MultiConditionalSwipe
     {
         base.OnSwipe();
         
-        animationController.Play(animations[swipeCount]);
-        swipeCount += 1;
+        if (swipeCount < animations.Length)
+        {
+            animationController.Play(animations[swipeCount]);
+            swipeCount += 1;
+        }
         
         if (disableAfterSwipe)
         {

@@ -343,6 +343,12 @@ public class SwipeTests : InputTest
         Assert.Equal(1, valid);
         Assert.Equal("cheer", Playing(anim));
         Assert.False(multi.enabled);
+
+        // Kept enabled with no conditions it swipes every frame, past its one animation.
+        Add<PlayAnimationOnMultiConditionalSwipe>(new GameObject("Again"), ("conditions", new Swipe[0]), ("animationController", anim), ("animations", new[] { "cheer" }));
+        Host.Frame();
+        Host.Frame();
+        Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
     }
 }
 
