@@ -121,6 +121,11 @@ public class GetAdsData : IDisposable, IDependency
 
     void SetAdsValue(string[] value)
     {
+        if (value.Length < 5)
+        {
+            return;
+        }
+
         AdData newData = new AdData();
 
         newData.adName = value[0];

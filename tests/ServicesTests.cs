@@ -50,6 +50,12 @@ public class ServicesTests : EngineTest
         var offline = FetchAds();
         Assert.Equal("boot-key", offline.GetAdCodeByString("ADBootUp"));
 
+        // A record short of its five fields is passed over.
+        string path = AdsFile();
+        File.WriteAllText(path, File.ReadAllText(path).Replace("[", "[{\"trail_marker\":\"ADOld\"},"));
+        using (new AdsConfigServer.AdsServer(AdsServerPort, path)) ads = FetchAds();
+        Assert.Equal("top-key", ads.GetAdCodeByString("ADBannerA"));
+
         PlayerPrefs.SetInt("Ads-Removed", 1);
         Assert.False(offline.CheckIfAdExistByString("ADBootUp"));
         Assert.Equal(string.Empty, offline.GetAdCodeByString("ADBootUp"));
