@@ -58,7 +58,7 @@ public class GetAdsData : IDisposable, IDependency
                 WWW www = new WWW(url);
                 yield return www;
 
-                adsInfo = www.text;
+                adsInfo = string.IsNullOrEmpty(www.error) ? www.text : string.Empty;
 
                 if(adsInfo == string.Empty)
                 {
