@@ -59,6 +59,7 @@ public class GetAdsData : IDisposable, IDependency
                 yield return www;
 
                 adsInfo = string.IsNullOrEmpty(www.error) ? www.text : string.Empty;
+                www.Dispose();
 
                 if(adsInfo == string.Empty)
                 {
