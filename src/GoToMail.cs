@@ -13,11 +13,11 @@ public class GoToMail : MonoBehaviour {
         if (!isReferal)
         {
             toSend = GlobalAppInfoData.CompanyEmail;
-            subject = Escape("Feedback:" + subject);
+            subject = "Feedback:" + subject;
             body = "Feedback: " + System.Environment.NewLine + "Specs: " + SystemInfo.deviceModel + " " + SystemInfo.operatingSystem;
         }
 
-        Application.OpenURL("mailto:" + toSend + "?subject=" + subject + "&body=" + body);
+        Application.OpenURL("mailto:" + toSend + "?subject=" + Escape(subject) + "&body=" + Escape(body));
     }
     private string Escape(string url)
     {

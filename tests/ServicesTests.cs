@@ -131,8 +131,9 @@ public class ServicesTests : EngineTest
         go.AddComponent<FacebookSharing>().ShareToFacebook();
         Assert.Equal("http://studio.example/more", Host.OpenedUrls[0]);
         Assert.Equal("market://details?id=com.bravirio.GAME.GAME.VERSION", Host.OpenedUrls[1]);
-        Assert.StartsWith("mailto:info@studio.example?subject=Feedback%3AGameName&body=Feedback: ", Host.OpenedUrls[2]);
-        Assert.Equal("mailto:?subject=GameName&body=Check out this app!" + System.Environment.NewLine + "Link: http://onelink.to/ID", Host.OpenedUrls[3]);
+        string newLine = System.Uri.EscapeDataString(System.Environment.NewLine);
+        Assert.StartsWith("mailto:info@studio.example?subject=Feedback%3AGameName&body=Feedback%3A%20" + newLine + "Specs%3A%20", Host.OpenedUrls[2]);
+        Assert.Equal("mailto:?subject=GameName&body=Check%20out%20this%20app%21" + newLine + "Link%3A%20http%3A%2F%2Fonelink.to%2FID", Host.OpenedUrls[3]);
         Assert.Contains("[FB] Share link http://onelink.to/ID \"GameName\" \"Join the fun!\" image http://studio.example/share.png", logs);
         Assert.Contains("ShareLink success!", logs);
 
