@@ -37,7 +37,7 @@ public class MainMenuAnimation : MonoBehaviour {
         }
 		Invoke ("NextSprite", randTime);
 		
-		InvokeRepeating("NextSprite", randTime, timeBetweenSprites);
+		InvokeRepeating("NextSprite", randTime + timeBetweenSprites, timeBetweenSprites);
 	}
 
 	public void ChangeAnimation(bool isCompleted)
