@@ -35,7 +35,10 @@ public class IcereamController : Tap
                 taps = 0; 
                 rounds ++;
                 iceCream.sprite = iceCreamStages[rounds];
-                controller.Play(TapAnimation);
+                if(controller != null)
+                {
+                    controller.Play(TapAnimation);
+                }
             }
         }
         
