@@ -26,5 +26,6 @@ public class AlphaFade : MonoBehaviour {
             Debug.Log(alpha);
             yield return null;
         }
+        transformRenderer.material.color = new Color(1, 1, 1, aValue);
     }
 }
