@@ -207,5 +207,13 @@ public class AdMobScript : IDisposable, IDependency{
     public void Dispose()
     {
         Debug.Log("This dispose function exists becauze Jordan was to lazy to write decent code.");
+        BannerLoop(string.Empty, string.Empty);
+        foreach (InterstitialAd interstitial in interstitialList)
+        {
+            if (interstitial != null)
+            {
+                interstitial.Destroy();
+            }
+        }
     }
 }
