@@ -58,7 +58,8 @@ public class GetAdsData : IDisposable, IDependency
                 WWW www = new WWW(url);
                 yield return www;
 
-                adsInfo = www.text;
+                adsInfo = string.IsNullOrEmpty(www.error) ? www.text : string.Empty;
+                www.Dispose();
 
                 if(adsInfo == string.Empty)
                 {
@@ -121,6 +122,11 @@ public class GetAdsData : IDisposable, IDependency
 
     void SetAdsValue(string[] value)
     {
+        if (value.Length < 5)
+        {
+            return;
+        }
+
         AdData newData = new AdData();
 
         newData.adName = value[0];
