@@ -2,7 +2,8 @@
  * Stops or disposes the AudioManager's channels whenever one of six screen-change events arrives.
  * The dispatcher comes in through RegisterEventDispatcher, and the AudioManager is fetched from
  * Dependencies in Awake. Start subscribes StartDisposer to every event, OnDisable unsubscribes
- * it, and OnEnable subscribes it again once Start has run. The stopInsteadOfDispose flag picks StopAll(true) over Dispose.
+ * it, and OnEnable subscribes it again once Start has run. The stopInsteadOfDispose flag picks
+ * StopAll(true) over Dispose.
  */
 namespace Utils
 {
