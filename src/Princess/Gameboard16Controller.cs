@@ -52,7 +52,7 @@ namespace Princess {
         void StartCompleteAnim () {
             spriteToChange.gameObject.SetActive(false);
             dragonWithSkeleton.SetActive(true);
-            Invoke("CompleteGameboard", (float)delay);
+            Invoke("CompleteGameboard", delay);
             manager.Play(completeAudio, false);
         }
 
