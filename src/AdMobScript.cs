@@ -55,9 +55,8 @@ public class AdMobScript : IDisposable, IDependency{
         }
     }
 
-    private void RequestBannerTop(string unitId)
+    private void RequestBannerTop(string adUnitId)
     {
-        string adUnitId = unitId;
         bannerViewTop = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
         this.bannerViewTop.OnAdLoaded += this.HandleAdLoaded;
         this.bannerViewTop.OnAdFailedToLoad += this.HandleAdFailedToLoad;
@@ -68,9 +67,8 @@ public class AdMobScript : IDisposable, IDependency{
         this.bannerViewTop.LoadAd(this.createAdRequest());
     }
 
-    private void RequestBannerBottom(string unitId)
+    private void RequestBannerBottom(string adUnitId)
     {
-        string adUnitId = unitId;
         bannerViewBottom = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
         this.bannerViewBottom.OnAdLoaded += this.HandleAdLoaded;
         this.bannerViewBottom.OnAdFailedToLoad += this.HandleAdFailedToLoad;
@@ -93,9 +91,8 @@ public class AdMobScript : IDisposable, IDependency{
         }
     }
 
-    private void RequestInterstitial(int value, string UnitId)
+    private void RequestInterstitial(int value, string adUnitId)
     {
-        string adUnitId = UnitId;
         interstitialList[value] = new InterstitialAd(adUnitId);
 
         this.interstitialList[value].OnAdLoaded += this.HandleInterstitialLoaded;
