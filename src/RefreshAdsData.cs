@@ -146,9 +146,9 @@ public class RefreshAdsData : MonoBehaviour
         }
     }
 
-    private void SetInterstitialTimer(int value, int value2)
+    private void SetInterstitialTimer(int index, int tensOfSeconds)
     {
-        idleInterstitialTimes[value] = Mathf.Floor(Time.time + (value2 * 10));
+        idleInterstitialTimes[index] = Mathf.Floor(Time.time + (tensOfSeconds * 10));
     }
 
     private void ResetInterstitialTimers()
