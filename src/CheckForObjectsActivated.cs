@@ -56,7 +56,7 @@ public class CheckForObjectsActivated : MonoBehaviour {
                     complite = true;
                     StartCoroutine(Complete());
                 }
-            } else if (checkDisabledInstead) {
+            } else {
                 for (int i = 0; i < objects.Count; i++) {
                     if (!objects[i].activeInHierarchy) {
                         toComplete--;

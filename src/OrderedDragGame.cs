@@ -44,7 +44,7 @@ public class OrderedDragGame : MonoBehaviour
             spriteRenderers[1].sprite = spritesToChangeTo[2];
             NextItem(Random.Range(0, items.Count));
         }
-        else if(CheckIfComplete())
+        else
         {
             
             spriteRenderers[0].sprite = spritesToChangeTo[1];
