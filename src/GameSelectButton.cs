@@ -34,7 +34,7 @@ public class GameSelectButton : MonoBehaviour, ICommunicant
     {
         var myMicroGame = Resources.Load("Banana Apps Loading Screen", typeof(GameObject)) as GameObject;
         GameObject micro =
-                        Instantiate(myMicroGame, Vector3.zero, Quaternion.identity) as GameObject;
+                        Instantiate(myMicroGame, Vector3.zero, Quaternion.identity);
         micro.transform.parent = transform.parent.parent;
         eventDispatcher.Invoke(new GoToGamesOneEvent());
     }
@@ -42,7 +42,7 @@ public class GameSelectButton : MonoBehaviour, ICommunicant
     {
         var myMicroGame = Resources.Load("Banana Apps Loading Screen", typeof(GameObject)) as GameObject;
         GameObject micro =
-                        Instantiate(myMicroGame, Vector3.zero, Quaternion.identity) as GameObject;
+                        Instantiate(myMicroGame, Vector3.zero, Quaternion.identity);
         micro.transform.parent = transform.parent.parent;
         eventDispatcher.Invoke(new GoToGamesTwoEvent());
     }
