@@ -96,12 +96,11 @@ public class GetAdsData : IDisposable, IDependency
 
     void CreateInfo(string info)
     {
-        string[] array = info.Split(new string[] { "},{" }, StringSplitOptions.RemoveEmptyEntries);
-        int count = array.Length;
+        string[] entries = info.Split(new string[] { "},{" }, StringSplitOptions.RemoveEmptyEntries);
 
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < entries.Length; i++)
         {
-            string replacedCommaString = array[i].Replace(",", "\n");
+            string replacedCommaString = entries[i].Replace(",", "\n");
             string cleanedString = Regex.Replace(replacedCommaString, @"[[{]|[}]]|[""]|[{]|[}]", string.Empty);
 
             cleanedString = cleanedString.Replace("\\", string.Empty);
