@@ -14,18 +14,18 @@ public class AnimationAfterCompletions : MonoBehaviour
 
     protected void OnEnable()
     {
-        int rightAnswer = 0;
+        int completedLevels = 0;
         for (int i = 0; i < 15; i++)
         {
             if (PlayerPrefs.GetInt("lvl" + (i + 1)) == 1)
             {
                 Debug.Log("lvl" + (i + 1));
-                rightAnswer++;
+                completedLevels++;
             }
         }
-        Debug.Log(rightAnswer + " out of the " + numberOfUnlocks + " required");
+        Debug.Log(completedLevels + " out of the " + numberOfUnlocks + " required");
 
-        if (rightAnswer >= numberOfUnlocks)
+        if (completedLevels >= numberOfUnlocks)
         {
             controller.Play(key);
         }
