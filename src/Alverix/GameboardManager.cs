@@ -36,7 +36,7 @@ namespace Alverix {
                 taps++;
 
                 if (taps == tapsRequired) {
-                    taps -= taps;
+                    taps = 0;
 
                     if (actionAnimations.Length != 0) {
                         controller.Play(actionAnimations[rounds]);

@@ -52,7 +52,7 @@ namespace Alverix {
         void HandleSwipes () {
             if (rounds < roundsRequired) {
                 if (swipesDone >= swipesToComplete) {
-                    swipesDone -= swipesDone;
+                    swipesDone = 0;
 
                     if (animationController != null) {
                         animationController.Play(actionAnimations[rounds]);
