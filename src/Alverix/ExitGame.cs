@@ -56,7 +56,7 @@ namespace Alverix
                     Debug.Log("Quit Game");
                     Application.Quit();
                 }
-                else if (!inMainMenu)
+                else
                 {
                     Debug.Log("Exit Gameboard");
                     eventDispatcher.Invoke(new GoToMainMenuEvent());

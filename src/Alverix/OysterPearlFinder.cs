@@ -43,7 +43,7 @@ namespace Alverix {
 
                     slotChanger.ActivateSlot(oysterElements[id].SlotKey, oysterElements[id].AttachmentKey, oysterElements[id]);
                 }
-            } else if (currentRoundAnswer == id) {
+            } else {
                 currentRoundAnswer = Random.Range(minObjects, maxObjects);
                 
                 if (slotChanger != null &&

@@ -43,7 +43,7 @@ namespace Alverix {
                 if (swipeDragItem.IsDragging) {
                     swipesDone++;
                 }
-            } else if (!needDragItem) {
+            } else {
                 swipesDone++;
             }
             HandleSwipes();
