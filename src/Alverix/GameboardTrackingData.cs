@@ -16,7 +16,7 @@ namespace Alverix
         public int NumTimesStarted;
         public int NumTimesStartedAfterFinish;
         public int NumTimesStopped;
-        public int NnumTimesFinished;
+        public int NumTimesFinished;
 
         public GameboardTrackingData(int id)
         {
@@ -26,7 +26,7 @@ namespace Alverix
             NumTimesStarted = PlayerPrefs.HasKey("num_times_started_" + id) ? PlayerPrefs.GetInt("num_times_started_" + id) : 0;
             NumTimesStartedAfterFinish = PlayerPrefs.HasKey("num_times_started_after_finish_" + id) ? PlayerPrefs.GetInt("num_times_started_after_finish_" + id) : 0;
             NumTimesStopped = PlayerPrefs.HasKey("num_times_stopped_" +  id) ? PlayerPrefs.GetInt("num_times_stopped_" + id) : 0;
-            NnumTimesFinished = PlayerPrefs.HasKey("num_times_finished_" + id) ? PlayerPrefs.GetInt("num_times_finished_" + id) : 0;
+            NumTimesFinished = PlayerPrefs.HasKey("num_times_finished_" + id) ? PlayerPrefs.GetInt("num_times_finished_" + id) : 0;
 
             // -1 marks a time that has not been recorded yet.
             StartTime = -1;
@@ -88,7 +88,7 @@ namespace Alverix
             PlayerPrefs.SetInt("num_times_started_" + ID, NumTimesStarted + NumTimesStartedSession);
             PlayerPrefs.SetInt("num_times_started_after_finish_" + ID, NumTimesStartedAfterFinish + NumTimesStartedAfterFinishSession);
             PlayerPrefs.SetInt("num_times_stopped_" + ID, NumTimesStopped + NumTimesStoppedSession);
-            PlayerPrefs.SetInt("num_times_finished_" + ID, NnumTimesFinished + NumTimesFinishedSession);
+            PlayerPrefs.SetInt("num_times_finished_" + ID, NumTimesFinished + NumTimesFinishedSession);
         }
 
         public void Reset()
@@ -99,7 +99,7 @@ namespace Alverix
             NumTimesStarted += NumTimesStartedSession;
             NumTimesStartedAfterFinish += NumTimesStartedAfterFinishSession;
             NumTimesStopped += NumTimesStoppedSession;
-            NnumTimesFinished += NumTimesFinishedSession;
+            NumTimesFinished += NumTimesFinishedSession;
 
             NumTimesStartedSession = 0;
             NumTimesStartedAfterFinishSession = 0;
