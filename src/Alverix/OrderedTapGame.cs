@@ -53,8 +53,6 @@ namespace Alverix
 
         private bool gameFinished;
 
-        static Dictionary<string, int> hq;
-    
         protected void OnEnable()
         {
             localEvent.AddListener<AnimationStopEvent>(AnimationStopEvents);
