@@ -43,7 +43,7 @@ namespace Alverix {
                 if (swipeDragItem.IsDragging) {
                     swipesDone++;
                 }
-            } else if (!needDragItem) {
+            } else {
                 swipesDone++;
             }
             HandleSwipes();
@@ -52,7 +52,7 @@ namespace Alverix {
         void HandleSwipes () {
             if (rounds < roundsRequired) {
                 if (swipesDone >= swipesToComplete) {
-                    swipesDone -= swipesDone;
+                    swipesDone = 0;
 
                     if (animationController != null) {
                         animationController.Play(actionAnimations[rounds]);
