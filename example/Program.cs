@@ -61,7 +61,7 @@ public static class Program
     static void Look()
     {
         var machine = UnityEngine.Object.FindObjectOfType<StateMachine>();
-        Console.WriteLine("== " + machine.GetNodeType.name);
+        Console.WriteLine("== " + machine.CurrentNode.name);
         foreach (var area in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled))
         {
             Vector3 at = Camera.main.WorldToScreenPoint(area.bounds.center);

@@ -120,7 +120,7 @@ public class RefreshAdsData : MonoBehaviour
     {
         if (Input.touchCount == 0)
         {
-            if (stateMachine.GetNodeType.name == "State: Main Menu" || stateMachine.GetNodeType.name == "State: Game One" || stateMachine.GetNodeType.name == "State: GameTwo" )
+            if (stateMachine.CurrentNode.name == "State: Main Menu" || stateMachine.CurrentNode.name == "State: Game One" || stateMachine.CurrentNode.name == "State: GameTwo" )
             {
                 if (allowedIdleInterstitials[0] && Time.time > idleInterstitialTimes[0])
                 {

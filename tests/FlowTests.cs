@@ -35,7 +35,7 @@ public class FlowTests : EngineTest
         return machine;
     }
 
-    static string State => Object.FindObjectOfType<StateMachine>().GetNodeType.name;
+    static string State => Object.FindObjectOfType<StateMachine>().CurrentNode.name;
 
     static GameObject Child(GameObject parent, string name, bool active = true, float x = 0)
     {

@@ -26,7 +26,7 @@ namespace Utils
 		/// <summary>
 		/// The node the machine is in.
 		/// </summary>
-		public Node GetNodeType
+		public Node CurrentNode
 		{
 			get
 			{
