@@ -29,7 +29,7 @@ namespace Utils
         {
             //first, get the class name
             string[] split = typeof(T).ToString().Split('.');
-            string className = split[split.Length - 1] as string;
+            string className = split[split.Length - 1];
 
             //next, load it from the resources folder
             var result = Resources.Load(className, typeof(T)) as T;
