@@ -55,14 +55,7 @@ namespace Utils
 
         public bool IsClicked
         {
-            get
-            {
-                if (clicked)
-                {
-                    return true;
-                }
-                return false;
-            }
+            get { return clicked; }
         }
 
         public bool IsOpen
