@@ -32,7 +32,7 @@ namespace Utils
             if(channel == null)
             {
                 audioManager.Play(asset, loop);
-            }else if(channel != null && !channel.IsClaimed)
+            }else if(!channel.IsClaimed)
             {
                 channel.Play(asset, loop);
             }else
