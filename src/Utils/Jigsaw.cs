@@ -88,7 +88,7 @@ namespace Utils
 
         protected virtual void LateUpdate()
         {
-            this.SpawnElements();
+            this.HandlePlacedElements();
             this.CheckForCompletion();
         }
 
@@ -105,7 +105,7 @@ namespace Utils
             }
         }
 
-        private void SpawnElements()
+        private void HandlePlacedElements()
         {
             foreach (JigsawElement element in this.elements)
             {
