@@ -200,7 +200,7 @@ namespace Utils
         /// each skeleton animation, using the animation name as both key and clip.
         /// </summary>
         [ContextMenu("Add The Animations")]
-        void DoSomething()
+        void AddTheAnimations()
         {
             int addedAnimationEntreis = 0;
 
