@@ -46,7 +46,7 @@ namespace Utils {
 			if(dependencies.ContainsKey(type)) { //If the system already contains the type
 				return (T)dependencies[type];
 			} else { //If it does not
-				IDependency instance = (IDependency)Activator.CreateInstance<T>(); //Creates instance
+				IDependency instance = Activator.CreateInstance<T>(); //Creates instance
 				dependencies.Add(type, instance); //Adds instance to dependency injection system
 				return (T)instance;
 			}
