@@ -202,7 +202,7 @@ namespace Utils
         [ContextMenu("Add The Animations")]
         void AddTheAnimations()
         {
-            int addedAnimationEntreis = 0;
+            int addedAnimationEntries = 0;
 
             foreach (var animation in skeletonAnimation.skeletonDataAsset.GetAnimationStateData().skeletonData.Animations)
             {
@@ -221,14 +221,14 @@ namespace Utils
                     if(animations[i].Key == entry.Key)
                     {
                         DestroyImmediate(go);
-                        addedAnimationEntreis--;
+                        addedAnimationEntries--;
                     }
                 }
                 if (go != null)
                 {
                     if (!animations.Contains(entry))
                     {
-                        addedAnimationEntreis++;
+                        addedAnimationEntries++;
 
                         animations.Add(entry);
                         go.transform.SetParent(gameObject.transform);
@@ -241,7 +241,7 @@ namespace Utils
                 }
             }
 
-            Debug.Log("[AnimationController] " + addedAnimationEntreis + " Animations Added to AnimationController of : " + name);
+            Debug.Log("[AnimationController] " + addedAnimationEntries + " Animations Added to AnimationController of : " + name);
         }
     }
 }

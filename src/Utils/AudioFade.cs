@@ -53,8 +53,8 @@ namespace Utils
             if (currentVolume != destVolume)
             {
                 // Progress grows with speed: at speed 0.5, one second after StartFade gives 0.5.
-                float elapsedTime = (Time.time - startTime) * speed;
-                currentVolume = Easing.Linear(srcVolume, destVolume, elapsedTime);
+                float progress = (Time.time - startTime) * speed;
+                currentVolume = Easing.Linear(srcVolume, destVolume, progress);
                 audioMixer.SetFloat("MusicGroup", currentVolume);
                 audioMixer.SetFloat("SFXGroup", currentVolume);
             }

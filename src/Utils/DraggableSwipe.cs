@@ -13,12 +13,7 @@ namespace Utils
 
 		protected sealed override bool OnSwipe(Vector2 delta)
 		{
-			if (draggable.IsDragging)
-			{
-				return true;
-			}
-
-			return false;
+			return draggable.IsDragging;
 		}
 	}
 }
