@@ -5,9 +5,6 @@ public class LanguageLocalisation : MonoBehaviour
 {
     public static int Language;
     public static string StrLanguage;
-    public LanguageLocalisation()
-    {
-    }
 
     public static string GetLanguageText(string file)
     {
