@@ -12,10 +12,6 @@ namespace Alverix
     /// </summary>
     public class GameboardCompletionReset : MonoBehaviour
     {
-        public GameboardCompletionReset()
-        {
-        }
-
         protected void Awake()
         {
             GameboardStatusManager statusManager = Dependencies.Get<GameboardStatusManager>();

@@ -20,10 +20,6 @@ namespace Alverix
         private int gameboardId;
         private bool finished;
  
-        public GameboardStatusTracker()
-        {
-        }
-
         protected void Awake()
         {
             statusManager = Dependencies.Get<GameboardStatusManager>();
