@@ -74,8 +74,5 @@ namespace Utils
     /* Initialize event */
     public class InitializedEvent : IEvent
     {
-        public InitializedEvent()
-        {
-        }
     }
 }
